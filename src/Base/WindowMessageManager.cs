@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows;
+using Solvimex.Utility.Misc;
+
+namespace JalraLix.Base
+{
+    /// <summary>
+    /// Window-message channel to another running instance; the sub-message travels in wParam.
+    /// </summary>
+    public class WindowMessageManager
+    {
+        private enum SubMessage
+        {
+            _activeWindow = 0,
+            _activeMenu = 1,
+            _terminateApp = 2,
+        }
+
+        private static readonly WindowMessageManager _instance;
+        private uint _msgId;
+
+        public uint MessageId { get { return _msgId; } }
+
+        public IntPtr ActiveWindow
+        {
+            get { return (IntPtr)(int)SubMessage._activeWindow; }
+        }
+
+        public IntPtr ActiveMenu
+        {
+            get { return (IntPtr)(int)SubMessage._activeMenu; }
+        }
+
+        public IntPtr TerminateApp
+        {
+            get { return (IntPtr)(int)SubMessage._terminateApp; }
+        }
+
+        public void PostActiveWindow()
+        {
+            Process app = getExistProcess();
+            if (app != null)
+            {
+                NativeMethods.PostMessage(app.MainWindowHandle, _msgId, (IntPtr)(int)SubMessage._activeWindow, IntPtr.Zero);
+            }
+        }
+
+        public void SendActiveMenu(string menu)
+        {
+            Process app = getExistProcess();
+            if (app != null)
+            {
+                IntPtr ptrm = Marshal.StringToHGlobalUni(menu);
+                // SendMessage blocks until the target handles it, so freeing the string right
+                // after is valid; the pointer is only meaningful within this machine's address
+                // space.
+                NativeMethods.SendMessage(app.MainWindowHandle, _msgId, (IntPtr)(int)SubMessage._activeMenu, ptrm);
+                Marshal.FreeHGlobal(ptrm);
+            }
+        }
+
+        public static WindowMessageManager Instance { get { return _instance; } }
+
+        static WindowMessageManager()
+        {
+            _instance = new WindowMessageManager();
+        }
+
+        private WindowMessageManager()
+        {
+            // Every process registering the same string gets the same id, so both instances agree
+            // on it.
+            _msgId = NativeMethods.RegisterWindowMessage("TDU_MESSAGE");
+        }
+
+        /// <summary>
+        /// Finds another process with the same name; returns null when this is the only instance.
+        /// </summary>
+        private Process getExistProcess()
+        {
+            Process hThisProcess = Process.GetCurrentProcess();
+            Process process = Process.GetProcesses()
+                .Where(process0 =>
+                       process0.Id != hThisProcess.Id &&
+                       process0.ProcessName.Equals(hThisProcess.ProcessName, System.StringComparison.Ordinal)
+                   ).FirstOrDefault();
+            return process;
+        }
+
+
+    }
+}
