@@ -17,6 +17,16 @@ namespace JalraLix.Base
         private RemoteDataInfo _remoteInfo;
         private bool _isready;
 
+        /// <summary>
+        /// Message ids sent to the running copy; each equals the RemoteEventMode it is handled as.
+        /// </summary>
+        public static class Message
+        {
+            public const int OTHER = (int)RemoteEventMode.ActiveWindow;
+            public const int APP_LAUNCH = (int)RemoteEventMode.ActiveMenu;
+            public const int APP_QUIT = (int)RemoteEventMode.TerminateApp;
+        }
+
         public void SendMessage(int mode, string message)
         {
             if (_remoteInfo != null && _isready)

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using Toshiba.Utility.Plugin;
-using Toshiba.Utility.Notification;
-using Toshiba.Utility.Misc;
+using Solvimex.Utility.Plugin;
+using Solvimex.Utility.Notification;
+using Solvimex.Utility.Misc;
 
 namespace JalraLix.Model
 {
