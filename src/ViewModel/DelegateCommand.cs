@@ -26,7 +26,7 @@ namespace JalraLix.ViewModel
 
 		public bool CanExecute()
 		{
-			return this._canExecute == null || this._canExecute();
+			return this._canExecute();
 		}
 
 		public void Execute()
