@@ -82,8 +82,8 @@ namespace JalraLix.Model
 
 
         /// <summary>
-        /// Built-in items are added before plugins, so on a name clash the plugin's Add throws,
-        /// which stops construction of the singleton.
+        /// Built-in items are added before plugins, so on a name clash the item added first is
+        /// kept and the later plugin is skipped.
         /// </summary>
         private void loadItems()
         {
@@ -124,7 +124,7 @@ namespace JalraLix.Model
                 }
                 else
                 {
-                    if (item.IsSupprotedBySystem)
+                    if (item.IsSupprotedBySystem && !allitems.ContainsKey(item.Name))
                     {
                         allitems.Add(item.Name, item);
                         LogHelper.Write("Load Plugin: {0}.{1}", item.NameSpace, item.Name);

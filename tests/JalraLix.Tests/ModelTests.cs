@@ -13,7 +13,7 @@ namespace JalraLix.Tests
         private const string SettingsKey = @"Software\Solvimex\DisplayUtility\Settings";
 
         [Fact]
-        public void PageListFollowsDisabledAndOrderKeysAndTakesPlugins()
+        public void PageListFollowsDisabledAndOrderKeysAndTakesPluginsWithoutClash()
         {
             TestPluginFolder.Install("plugins");
             using (RegistryKey disabled = Registry.LocalMachine.CreateSubKey(SettingsKey + @"\Disabled"))
@@ -34,6 +34,7 @@ namespace JalraLix.Tests
                 Assert.Equal(2, model.ItemDepth);
                 Assert.Equal(new[] { "SplitScreen" }, model[0].Select(item => item.Name));
                 Assert.Equal(new[] { "TestPage", "TextScale" }, model[1].Select(item => item.Name));
+                Assert.Equal("Solvimex.Display.TextScale", model[1][1].NameSpace);
             }
             finally
             {

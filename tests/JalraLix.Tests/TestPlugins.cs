@@ -26,14 +26,22 @@ namespace JalraLix.Tests
 
     public class TestPagePlugin : IItemViewModelInstance
     {
-        public IItemViewModel Instance => new TestPage();
+        public IItemViewModel Instance => new TestPage("TestPage");
+    }
+
+    /// <summary>
+    /// A page with a built-in page's bare name in another namespace.
+    /// </summary>
+    public class ClashingPagePlugin : IItemViewModelInstance
+    {
+        public IItemViewModel Instance => new TestPage("TextScale");
     }
 
     public class TestPage : ItemViewModelBase
     {
-        public TestPage()
+        public TestPage(string name)
         {
-            Name = "TestPage";
+            Name = name;
             NameSpace = "JalraLix.Tests";
             IsSupprotedBySystem = true;
         }
