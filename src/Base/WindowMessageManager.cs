@@ -53,12 +53,12 @@ namespace JalraLix.Base
             Process app = getExistProcess();
             if (app != null)
             {
-                IntPtr ptrm = Marshal.StringToHGlobalUni(menu);
-                // SendMessage blocks until the target handles it, so freeing the string right
-                // after is valid; the pointer is only meaningful within this machine's address
-                // space.
-                NativeMethods.SendMessage(app.MainWindowHandle, _msgId, (IntPtr)(int)SubMessage._activeMenu, ptrm);
-                Marshal.FreeHGlobal(ptrm);
+                // The name travels as a global atom, which the other process can read back;
+                // SendMessage blocks until the target handles it, so deleting the atom right after
+                // is valid.
+                ushort atom = NativeMethods.GlobalAddAtom(menu);
+                NativeMethods.SendMessage(app.MainWindowHandle, _msgId, (IntPtr)(int)SubMessage._activeMenu, (IntPtr)atom);
+                NativeMethods.GlobalDeleteAtom(atom);
             }
         }
 
