@@ -162,6 +162,7 @@ namespace JalraLix
                         {
                             if ((bool)isdisabled.Value)
                             {
+                                e.Handled = true;
                                 return;
                             }
                         }
@@ -475,9 +476,8 @@ namespace JalraLix
         {
             // The window is centred on the primary screen's work area, whichever monitor holds it.
             Rect screen = SystemParameters.WorkArea;
-            Rectangle workingRect = Screen.PrimaryScreen.WorkingArea;
-            this.Left = (screen.Width / 2) - (this.Width / 2) + workingRect.Left;
-            this.Top = (screen.Height / 2) - (this.Height / 2) + workingRect.Top;
+            this.Left = (screen.Width / 2) - (this.Width / 2) + screen.Left;
+            this.Top = (screen.Height / 2) - (this.Height / 2) + screen.Top;
         }
 
         private void MainWindow_Loaded(object? sender, RoutedEventArgs e)
