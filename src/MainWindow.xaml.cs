@@ -38,7 +38,7 @@ namespace JalraLix
             /// These are design sizes in WPF units. Scale factors and the background sizes are all
             /// derived from them.
             /// </summary>
-            public static readonly double LandsacpeWidth = 859.0;
+            public static readonly double LandscapeWidth = 859.0;
             public static readonly double LandscapeHeight = 488.0;
             public static readonly double PortraitWidth = 672.0;
             public static readonly double PortraitHeight = 571.0;
@@ -216,7 +216,7 @@ namespace JalraLix
             {
                 size = this.pixelScaleTransformer.WpfToDevice(
                     new Point(
-                        ConstantValue.LandsacpeWidth,
+                        ConstantValue.LandscapeWidth,
                         ConstantValue.LandscapeHeight));
             }
             else
@@ -248,7 +248,7 @@ namespace JalraLix
                 if (this._viewmodel != null)
                 {
                     this._viewmodel.SetMainScale(
-                        winsize.X / (isLandscapeMode ? ConstantValue.LandsacpeWidth : ConstantValue.PortraitWidth),
+                        winsize.X / (isLandscapeMode ? ConstantValue.LandscapeWidth : ConstantValue.PortraitWidth),
                         winsize.Y / (isLandscapeMode ? ConstantValue.LandscapeHeight : ConstantValue.PortraitHeight));
                 }
                 this.MinWidth = winsize.X;
@@ -258,7 +258,7 @@ namespace JalraLix
             }
             else
             {
-                double width = (isLandscapeMode ? ConstantValue.LandsacpeWidth : ConstantValue.PortraitWidth);
+                double width = (isLandscapeMode ? ConstantValue.LandscapeWidth : ConstantValue.PortraitWidth);
                 double height = (isLandscapeMode ? ConstantValue.LandscapeHeight : ConstantValue.PortraitHeight);
                 this.mainVB.Width = width;
                 this.mainVB.Height = height;
@@ -274,12 +274,12 @@ namespace JalraLix
             // サイズを変更
             if (isLandscapeMode)
             {
-                this.mainGrid.Width = ConstantValue.LandsacpeWidth;
+                this.mainGrid.Width = ConstantValue.LandscapeWidth;
                 this.mainGrid.Height = ConstantValue.LandscapeHeight;
 
                 // 859 - 23 = 836 and 488 - 20 = 468 leave room for the background edge. The inner
                 // border is then 4 smaller again, 832 x 464.
-                this.BackgroundDialogBase.Width = ConstantValue.LandsacpeWidth - 23.0;     // 背景縁取りあり
+                this.BackgroundDialogBase.Width = ConstantValue.LandscapeWidth - 23.0;     // 背景縁取りあり
                 this.BackgroundDialogBase.Height = ConstantValue.LandscapeHeight - 20.0;   // 背景縁取りあり
 
             }
