@@ -104,16 +104,16 @@ namespace JalraLix
             _source.AddHook(_sourcehook);
         }
 
-        nint WndProc(
-            nint hwnd,
+        IntPtr WndProc(
+            IntPtr hwnd,
             int msg,
-            nint wParam,
-            nint lParam, ref bool handled)
+            IntPtr wParam,
+            IntPtr lParam, ref bool handled)
         {
             WindowMessageManager manager = WindowMessageManager.Instance;
             // Both the registered message id and the wParam must match. Any other message leaves
             // handled false and falls through with zero.
-            if (msg == manager.MessageId! && wParam == manager.TerminateApp!)
+            if (msg == manager.MessageId && wParam == manager.TerminateApp)
             {
                 Application.Current.Shutdown();
             }
@@ -124,13 +124,13 @@ namespace JalraLix
         /// <summary>
         /// Closing the main window ends the whole application.
         /// </summary>
-        private void MainWindow_Closed(object? sender, EventArgs e)
+        private void MainWindow_Closed(object sender, EventArgs e)
         {
             LogHelper.Write("MainWindow Closed");
             Application.Current.Shutdown();
         }
 
-        private void Drag_MouseLeftButtonDown(object? sender, MouseButtonEventArgs e)
+        private void Drag_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             LogHelper.Write("DragMove");
             try
@@ -143,7 +143,7 @@ namespace JalraLix
             }
 
         }
-        private void Drag_MouseLeftButtonDownForContent(object? sender, MouseButtonEventArgs e)
+        private void Drag_MouseLeftButtonDownForContent(object sender, MouseButtonEventArgs e)
         {
             LogHelper.Write("DragMove");
             try
@@ -179,7 +179,7 @@ namespace JalraLix
             }
         }
 
-        private void SystemEvents_DisplaySettingsChanged(object? sender, EventArgs e)
+        private void SystemEvents_DisplaySettingsChanged(object sender, EventArgs e)
         {
             try
             {
@@ -201,7 +201,7 @@ namespace JalraLix
         {
             Point size = this.pixelScaleTransformer.WpfToDevice(new Point(this.Width, this.Height));
 
-            nint handle = new WindowInteropHelper(this).Handle;
+            IntPtr handle = new WindowInteropHelper(this).Handle;
             // This call can already move the window to the top of the work area when the current
             // height does not fit. It runs before the orientation is known.
             bool isLandscapeMode =
@@ -295,7 +295,7 @@ namespace JalraLix
             this.BackgroundDialogBorder.Height = this.BackgroundDialogBase.Height - 4.0; // 背景縁取りあり。border幅2px分。片方2px.x2=4
         }
 
-        public static Tuple<bool, int, int> WrapResizeWindowByHeight(nint handle, int width, int height)
+        public static Tuple<bool, int, int> WrapResizeWindowByHeight(IntPtr handle, int width, int height)
         {
 
             // Only the height is forced into the work area. The width is clamped only when the
@@ -342,7 +342,7 @@ namespace JalraLix
         }
 
 
-        public bool isLandscapeMode(nint handle, int width, int height)
+        public bool isLandscapeMode(IntPtr handle, int width, int height)
         {
             // App.IsPortraitMode forces portrait even when the registry flag is off. Without that
             // flag, the window is always landscape.
@@ -404,7 +404,7 @@ namespace JalraLix
             LogHelper.Write("LandsscapeMode:" + false.ToString());
             return false;
         }
-        public static Tuple<bool, int, int> WrapResizeWindow(nint handle, int width, int height)
+        public static Tuple<bool, int, int> WrapResizeWindow(IntPtr handle, int width, int height)
         {
 
             if (handle == System.IntPtr.Zero)
@@ -480,7 +480,7 @@ namespace JalraLix
             this.Top = (screen.Height / 2) - (this.Height / 2) + screen.Top;
         }
 
-        private void MainWindow_Loaded(object? sender, RoutedEventArgs e)
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
             // Size and position are set while the window is minimized. It is restored to Normal
             // only after resizeWindow and moveToCenterOfScreen have run.
@@ -510,7 +510,7 @@ namespace JalraLix
             this._inittimer.Start();
         }
 
-        private void MainWindow_Unloaded(object? sender, RoutedEventArgs e)
+        private void MainWindow_Unloaded(object sender, RoutedEventArgs e)
         {
             // The hook is removed once, and the fields are cleared so a second Unloaded does
             // nothing.
@@ -548,11 +548,11 @@ namespace JalraLix
                 this.MainContentsScrollViewer.PanningMode = PanningMode.None;
             }
         }
-        private void VerticalScrollBarIsChanged(object? sender, EventArgs e)
+        private void VerticalScrollBarIsChanged(object sender, EventArgs e)
         {
             this.ScrollBarIsChanged();
         }
-        private void HorizontalScrollBarIsChanged(object? sender, EventArgs e)
+        private void HorizontalScrollBarIsChanged(object sender, EventArgs e)
         {
             this.ScrollBarIsChanged();
         }
@@ -598,20 +598,20 @@ namespace JalraLix
             }
         }
 
-        private void ButtonMin_Click(object? sender, RoutedEventArgs e)
+        private void ButtonMin_Click(object sender, RoutedEventArgs e)
         {
             WindowState = WindowState.Minimized;
         }
 
 
-        private void ButtonClose_Click(object? sender, RoutedEventArgs e)
+        private void ButtonClose_Click(object sender, RoutedEventArgs e)
         {
             Application.Current.Shutdown();
         }
 
-        private void ScrollViewer_PreviewMouseWheel(object? sender, MouseWheelEventArgs e)
+        private void ScrollViewer_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            ScrollViewer sv = (ScrollViewer)sender!;
+            ScrollViewer sv = (ScrollViewer)sender;
             // The offset moves by the raw Delta, for example 120 per notch. Marking the event
             // handled stops the built-in scroll from running as well.
             sv.ScrollToVerticalOffset(sv.VerticalOffset - e.Delta);
@@ -637,10 +637,10 @@ namespace JalraLix
         /// </summary>
         private bool isSupportedPortraitMode()
         {
-            using RegistryKey? subkey = Registry.LocalMachine.OpenSubKey(@"Software\Solvimex\DisplayUtility\Settings", false);
+            using RegistryKey subkey = Registry.LocalMachine.OpenSubKey(@"Software\Solvimex\DisplayUtility\Settings", false);
             if (subkey == null) { return false; }
 
-            object? value = subkey.GetValue("IsSupportPortraitMode");
+            object value = subkey.GetValue("IsSupportPortraitMode");
             if ((value != null) && (value is int))
             {
                 int flg = (int)value;
