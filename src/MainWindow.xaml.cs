@@ -626,7 +626,7 @@ namespace JalraLix
                 NativeMethods.PostMessage(
                      (System.IntPtr)0xFFFF,
                      TaskSwitcherMessage.TTSMsg,
-                     (System.IntPtr)1,
+                     (System.IntPtr)TaskSwitcherMessage.TTSSubMsg_UpdateThumbnail,
                      _source.Handle);
             }
         }
