@@ -157,10 +157,10 @@ namespace JalraLix
                     var prop = type.GetProperty("IsDisableDragMove");
                     if (prop != null)
                     {
-                        bool? isdisabled = prop.GetValue(this._viewmodel.ContentObject) as System.Nullable<bool>;
+                        bool? isdisabled = prop.GetValue(this._viewmodel.ContentObject) as bool?;
                         if (isdisabled.HasValue)
                         {
-                            if ((bool)isdisabled.Value)
+                            if (isdisabled.Value)
                             {
                                 e.Handled = true;
                                 return;
@@ -230,7 +230,7 @@ namespace JalraLix
             // size. The window therefore returns to full design size whenever the work area allows
             // it.
             Tuple<bool, int, int> result =
-                JalraLix.MainWindow.WrapResizeWindow(
+                WrapResizeWindow(
                     handle, (int)size.X, (int)size.Y);
 
             // Only a shrunk result is converted back to WPF units. The scale sent to the view
@@ -643,8 +643,7 @@ namespace JalraLix
             object value = subkey.GetValue("IsSupportPortraitMode");
             if ((value != null) && (value is int))
             {
-                int flg = (int)value;
-                return flg == 1;
+                return (int)value == 1;
             }
             return false;
         }
