@@ -223,7 +223,7 @@ namespace JalraLix.Model
                 }
 
                 // 表示順１　テキストスケール
-                List<IItemViewModel> item1 = loadItemsFormRegistryOrder(parent, ref allitems);
+                List<IItemViewModel> item1 = loadItemsFromRegistryOrder(parent, ref allitems);
                 if (item1.Count > 0)
                 {
                     _items.Add(item1);
@@ -239,7 +239,7 @@ namespace JalraLix.Model
                 {
                     using (RegistryKey subkey = parent.OpenSubKey(subkeyname, false))
                     {
-                        item.AddRange(loadItemsFormRegistryOrder(subkey, ref allitems));
+                        item.AddRange(loadItemsFromRegistryOrder(subkey, ref allitems));
                     }
                 }
 
@@ -266,7 +266,7 @@ namespace JalraLix.Model
         /// <param name="regkey">レジストリキー</param>
         /// <param name="allitems">pluginから読み込で登録されたアイテム</param>
         /// <returns>モデルのリスト</returns>
-        private List<IItemViewModel> loadItemsFormRegistryOrder(RegistryKey regkey, ref Dictionary<string, IItemViewModel> allitems)
+        private List<IItemViewModel> loadItemsFromRegistryOrder(RegistryKey regkey, ref Dictionary<string, IItemViewModel> allitems)
         {
             List<IItemViewModel> items = new List<IItemViewModel>();
 
